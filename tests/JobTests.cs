@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class JobTests
+{
+	StringWriter output = new StringWriter();
+
+	public JobTests()
+	{
+		Engine.Reset();
+		AndroidPurchases.purchased.Clear();
+		Program.Register();
+		Console.SetOut(output);
+	}
+
+	void Scene(string level)
+	{
+		Engine.Load(level);
+		Engine.Frame(0);
+	}
+
+	string Run(params string[] commands)
+	{
+		output.GetStringBuilder().Clear();
+		foreach (var command in commands)
+			Program.Command(command);
+		return output.ToString();
+	}
+
+	[Fact]
+	public void LogoCapsFramesAndLoadsMainMenuAfterThreeSeconds()
+	{
+		Scene("logo");
+		Assert.Contains("targetFrameRate 60", output.ToString());
+		Assert.Equal("", Run("wait 2.9"));
+		Assert.Equal("LoadLevel mainmenu", Run("wait 0.2").Split('\n')[0]);
+		Assert.Equal("mainmenu", Application.loadedLevelName);
+	}
+}
