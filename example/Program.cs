@@ -45,9 +45,8 @@ static class Program
 		game.bestScore3DText = Text("best");
 		game.DistanceInGame3DText = Text("distance");
 		game.levelNumber3DText = Text("level");
-		game.PostGamePopUp = Popup("PostGamePopUp", 20);
-		game.LevelCompletePopUp = Popup("LevelCompletePopUp", 21);
-		game.LevelCompletePopUp.SetActiveRecursively(false);
+		game.PostGamePopUp = Popup("PostGamePopUp", 20, true);
+		game.LevelCompletePopUp = Popup("LevelCompletePopUp", 21, false);
 		game.exitGameButton = GameObject.Find("exitGameButton");
 		var sounds = new GameObject("sounds");
 		game.soundsObject = sounds.AddComponent<Sounds>();
@@ -78,10 +77,10 @@ static class Program
 		return button;
 	}
 
-	static GameObject Popup(string name, float x)
+	static GameObject Popup(string name, float x, bool active)
 	{
-		var popup = new GameObject(name);
-		Button("playAgainButton", x, popup);
+		var popup = new GameObject(name) { active = active };
+		Button("playAgainButton", x, popup).active = active;
 		return popup;
 	}
 
