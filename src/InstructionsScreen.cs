@@ -7,7 +7,7 @@ public class InstructionsScreen : MonoBehaviour
 	/// <summary>
 	/// A tap anywhere on screen advances to the next instructions scene.
 	/// </summary>
-	void Update()
+	void OnGUI()
 	{
 		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), aTexture);
 	

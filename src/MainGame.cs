@@ -188,6 +188,7 @@ public class MainGame : MonoBehaviour {
 	
 	void Showleaderboards()
 	{
+		Social.ShowLeaderboardUI();
 	}
 	
 	void ShowRateGameLink ()
@@ -196,7 +197,7 @@ public class MainGame : MonoBehaviour {
 		// opens nothing.
 		if (PlayerPrefs.GetString("appstore") == "google" )
 		{
-			Application.OpenURL(PlayerPrefs.GetString("com.drametix.ZombieBlade"));
+			Application.OpenURL(PlayerPrefs.GetString("rateGameLink_google"));
 		}
 		else if (PlayerPrefs.GetString("appstore") == "amazon" )
 		{
