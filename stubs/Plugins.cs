@@ -1,6 +1,5 @@
-// Stand-ins for two plug-ins that cannot run here: the Android billing plug-in (AndroidPurchases: the store
-// answers unpaid for every item, and only a test's own call adds a purchase) and the Chartboost ad plug-in
-// (the component of its "ChartboostPersistentObject", which logs each ad it is asked for).
+// Stand-ins for plug-ins that cannot run here: Android billing (the store answers unpaid; only a test's own
+// call adds a purchase) and the Chartboost ad object's component, which logs each ad asked for.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -214,8 +214,6 @@ public static class Input
 
 public static class Application
 {
-	public static string loadedLevelName;
-
 	public static int targetFrameRate
 	{
 		set { Console.WriteLine("targetFrameRate " + value); }
@@ -429,7 +427,6 @@ public static class Engine
 	{
 		pendingLevel = null;
 		objects.RemoveAll(o => !objects.Any(k => k.kept && o.Under(k)));
-		Application.loadedLevelName = level;
 		scenes[level]();
 	}
 
