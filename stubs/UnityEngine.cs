@@ -139,7 +139,7 @@ public class Transform : Component
 
 public struct Vector3
 {
-	public float x, y, z;
+	public float x, y;
 }
 
 public struct Rect
@@ -169,8 +169,7 @@ public static class Physics
 	{
 		hit = new RaycastHit();
 		hit.collider = Engine.objects.Where(o => o.active).Select(o => o.GetComponent<Collider>())
-			.Where(c => c != null && Math.Abs(c.transform.position.x - ray.origin.x) <= 0.5f && Math.Abs(c.transform.position.y - ray.origin.y) <= 0.5f)
-			.OrderBy(c => c.transform.position.z).FirstOrDefault();
+			.FirstOrDefault(c => c != null && Math.Abs(c.transform.position.x - ray.origin.x) <= 0.5f && Math.Abs(c.transform.position.y - ray.origin.y) <= 0.5f);
 		return hit.collider != null;
 	}
 }
